@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace MonstaMosh.Message 
+{	
+	public class Pause_Empty : MonoBehaviour 
+	{
+		//------------------------------------------------------------------
+		//------------------------------------------------------------------
+		private void OnPause()
+		{
+			
+		}
+			
+		private void OnResume()
+		{
+			
+		}
+	}
+}
