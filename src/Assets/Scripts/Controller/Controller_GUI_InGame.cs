@@ -2,7 +2,6 @@ using UnityEngine;
 using MonstaMosh.Entity;
 using CalraTec.Entity;
 using MonstaMosh.Model;
-using MonstaMosh.Controller.Data;
 using System.Collections.Generic;
 
 namespace MonstaMosh.Controller

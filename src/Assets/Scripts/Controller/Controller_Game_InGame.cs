@@ -8,7 +8,6 @@ using MonstaMosh.Model;
 using Assets.FreeStyle;
 using System.Collections.Generic;
 using SoldaZa;
-using MonstaMosh.GUI;
 
 namespace MonstaMosh.Controller
 {

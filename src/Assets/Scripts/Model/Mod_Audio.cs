@@ -1,5 +1,4 @@
 using UnityEngine;
-using MonstaMosh.Controller.Data;
 
 namespace MonstaMosh.Model 
 {
