@@ -395,6 +395,7 @@ public static class Scenes
 		eg.oTM_Accuracy = Text("Accuracy", r, "0%");
 		eg.oTM_HiScore = Text("HiScore", r, "0");
 		eg.oTM_HiScoreText = Text("HiScoreLabel", r, "high score");
+		eg.oTM_HiScore.color = eg.oTM_HiScoreText.color = new Color(0.5f, 0.5f, 0.5f); // white only for a new high score
 		Controller_GUI_EndGame ce = eg.oCon_EndGame = Add<Controller_GUI_EndGame>("EndButtons", r);
 		ce.oButton_Restart = Box("EndRestart", ce.transform, -2.4f, -1);
 		ce.oButton_Back = Box("EndBack", ce.transform, 2.4f, -1);
