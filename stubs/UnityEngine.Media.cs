@@ -101,11 +101,6 @@ namespace UnityEngine
 
 		public int nameHash { get { return iHash; } }
 		public float normalizedTime { get { return fTime; } }
-
-		public bool IsName(string name)
-		{
-			return iHash == Animator.StringToHash(name);
-		}
 	}
 
 	sealed class Trigger
@@ -148,7 +143,6 @@ namespace UnityEngine
 		public int GetInteger(string name) { return Get(name) is int ? (int)Get(name) : 0; }
 		public float GetFloat(string name) { return Get(name) is float ? (float)Get(name) : 0f; }
 		public void SetLayerWeight(int layerIndex, float weight) { aWeights[layerIndex] = weight; }
-		public float GetLayerWeight(int layerIndex) { return aWeights[layerIndex]; }
 
 		object Get(string name)
 		{
@@ -289,7 +283,6 @@ namespace UnityEngine
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public Vector3 normalized { get { float m = magnitude; return m == 0f ? zero : this / m; } }
 
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
@@ -345,25 +338,17 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static float Clamp(float value, float min, float max) { return Math.Min(Math.Max(value, min), max); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 	}
 
 	public static class Random
 	{
-		static System.Random oRandom = new System.Random();
-
-		public static int seed { set { oRandom = new System.Random(value); } }
+		static readonly System.Random oRandom = new System.Random();
 
 		public static int Range(int min, int max)
 		{
 			return max <= min ? min : oRandom.Next(min, max);
-		}
-
-		public static float Range(float min, float max)
-		{
-			return min + (float)oRandom.NextDouble() * (max - min);
 		}
 	}
 }

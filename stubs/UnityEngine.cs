@@ -166,7 +166,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static int frameCount { get { return World.iFrame; } }
 	}
 
 	public static class Screen
@@ -628,7 +627,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 	}
 
@@ -648,7 +646,6 @@ namespace UnityEngine
 				{
 					hitInfo.collider = c;
 					hitInfo.distance = fDistance;
-					hitInfo.point = new Vector3(origin.x, origin.y, origin.z + fDistance);
 				}
 			}
 			return hitInfo.collider != null;
@@ -675,7 +672,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return vMouse; } }
 		public static Touch[] touches { get { return aTouches; } }
-		public static int touchCount { get { return aTouches.Length; } }
 
 		public static bool GetMouseButton(int button)
 		{
