@@ -119,7 +119,6 @@ namespace UnityEngine
 		readonly Dictionary<string, object> aParameters = new Dictionary<string, object>();
 		readonly string[] aStates = { IDLE, IDLE, IDLE, IDLE };
 		readonly float[] aTimes = new float[4];
-		readonly float[] aWeights = { 1f, 0f, 0f, 0f };
 
 		public float speed = 1f;
 
@@ -142,7 +141,7 @@ namespace UnityEngine
 		public bool GetBool(string name) { return Get(name) is bool && (bool)Get(name); }
 		public int GetInteger(string name) { return Get(name) is int ? (int)Get(name) : 0; }
 		public float GetFloat(string name) { return Get(name) is float ? (float)Get(name) : 0f; }
-		public void SetLayerWeight(int layerIndex, float weight) { aWeights[layerIndex] = weight; }
+		public void SetLayerWeight(int layerIndex, float weight) { } // no renderer: a layer's weight changes nothing here
 
 		object Get(string name)
 		{

@@ -262,10 +262,6 @@ namespace UnityEngine
 
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -347,11 +343,6 @@ namespace UnityEngine
 		public Collider collider { get { return gameObject.collider; } }
 		public Animation animation { get { return gameObject.animation; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-
-		public T GetComponent<T>() where T : class
-		{
-			return gameObject.GetComponent<T>();
-		}
 	}
 
 	public class Behaviour : Component
