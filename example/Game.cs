@@ -22,6 +22,7 @@ public static class Game
 		string sLine;
 		while ((sLine = System.Console.ReadLine()) != null)
 			Run(sLine);
+		Application.Quit();
 	}
 
 	// Registers the scenes (once) and loads the boot scene.

@@ -101,6 +101,13 @@ namespace UnityEngine
 				World.iPending = iLevel;
 		}
 
+		// The game ends: each behaviour still on, kept ones too, gets OnDisable.
+		public static void Quit()
+		{
+			foreach (GameObject go in World.aObjects.ToArray())
+				go.Refresh(true);
+		}
+
 		public static AsyncOperation LoadLevelAsync(string levelName)
 		{
 			LoadLevel(levelName);

@@ -17,8 +17,7 @@ public class JobTests : GameTest
 		Assert.Contains("movie: IntroAndroid.mp4", Out);
 		Assert.Contains("billing: inventory asked for bw10c, bw30c, bw100c", Out);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Commander oCommander = Find<Commander>();
-		oCommander.gameObject.SetActive(false);
+		Application.Quit();
 		Assert.Contains("billing: service unbound", Out);
 	}
 
