@@ -84,7 +84,7 @@ public class JobTests : GameTest
 		Assert.Contains("[Buy Hat] [Cancel]", Out);
 		Do("alert Buy Hat");
 		Assert.Contains("alert: Unable To Buy Hat", Out);
-		Do("alert OK");
+		Do("alert Cancel");
 		IO.oIO.iCoins = 60;
 		Do("tap UnlockAccessory", "alert Buy Hat", "tap GlassesNext");
 		Assert.Equal(10, IO.oIO.iCoins);
@@ -105,7 +105,7 @@ public class JobTests : GameTest
 		Assert.Contains("[Buy] [Cancel]", Out);
 		Do("alert Buy");
 		Assert.Contains("alert: Unable To Buy Special Move", Out);
-		Do("alert OK");
+		Do("alert Cancel");
 		IO.oIO.iCoins = 30;
 		Do("tap BurpButton", "alert Buy");
 		Assert.True(Shown("BurpUnlocked") && !Shown("BurpLocked") && Shown("FartLocked"));

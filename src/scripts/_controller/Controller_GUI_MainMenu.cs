@@ -390,7 +390,7 @@ namespace MonstaMosh.Controller
 				string[] buttons = "Buy Coins,Cancel".Split(',');
 				string title = "Unable To Buy Special Move";
 				string message = "You do not have " + _nowSpecialMove.Price + " Coins";
-				EtceteraAndroid.showAlert(title,message,"OK");
+				EtceteraAndroid.showAlert(title,message,buttons[0],buttons[1]);
 				return;
 			}
 			_nowSpecialMove = null;
@@ -413,7 +413,7 @@ namespace MonstaMosh.Controller
 				string[] buttons = "Buy Coins,Cancel".Split(',');
 				string title = "Unable To Buy Hat";
 				string message = "You do not have " + SelectedHat.Price + " Coins";
-				EtceteraAndroid.showAlert(title,message,"OK");
+				EtceteraAndroid.showAlert(title,message,buttons[0],buttons[1]);
 			}
 			AnimatorUnlockCheck();
 		}		
@@ -435,7 +435,7 @@ namespace MonstaMosh.Controller
 				string[] buttons = "Buy Coins,Cancel".Split(',');
 				string title = "Unable To Buy Glasses";
 				string message = "You do not have " + SelectedGlasses.Price + " Coins";
-				EtceteraAndroid.showAlert(title,message,"OK");
+				EtceteraAndroid.showAlert(title,message,buttons[0],buttons[1]);
 			}
 			AnimatorUnlockCheck();
 		}
