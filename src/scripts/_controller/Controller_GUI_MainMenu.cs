@@ -235,12 +235,12 @@ namespace MonstaMosh.Controller
 
 			if (!oEnt_IO.oIO.IsGlassesUnlocked(SelectedGlasses))
 			{
-				SelectedGlasses = GlassesSelector.GetAccessory(oEnt_IO.oIO.SelectedGlasses);
+				SelectedGlasses = GlassesSelector.GetAccessory("glasses01");
 			}
 
 			if (!oEnt_IO.oIO.IsHatUnlocked(SelectedHat))
 			{
-				SelectedHat = HatSelector.GetAccessory(oEnt_IO.oIO.SelectedHat);
+				SelectedHat = HatSelector.GetAccessory("hat01");
 			}
 
 			// Update the player.
