@@ -380,11 +380,13 @@ namespace MonstaMosh.Controller
 			{
 				Touch oNowTouch	= Input.touches[ iIndex ];
 				TouchPhase oTouchPhase = oNowTouch.phase;
+				while( aTouch.Count <= oNowTouch.fingerId )
+					aTouch.Add( new cTouch() );
 				oNow_Touch = aTouch[ oNowTouch.fingerId ];
 				oNow_Touch.bCanSwipe = true;
 				
 				// Update touches
-				oNow_Touch.UpdateTouch( oTouchPhase,  Input.mousePosition );
+				oNow_Touch.UpdateTouch( oTouchPhase,  oNowTouch.position );
 				iFinger_Current = iIndex;
 				
 				if( oTouchPhase == TouchPhase.Ended )
