@@ -121,7 +121,7 @@ public static class Game
 	}
 
 	// Touch at p, move by `by` over `frames` frames, then release.
-	static void Move(Vector3 p, Vector3 by, int frames, int fingers)
+	public static void Move(Vector3 p, Vector3 by, int frames, int fingers)
 	{
 		Step(p, true, TouchPhase.Began, fingers);
 		for (int i = 1; i <= frames; i++)
@@ -130,7 +130,7 @@ public static class Game
 	}
 
 	// The screen point of the active collider named `name`, through an active camera whose ray there hits it.
-	static bool Find(string name, out Vector3 p)
+	public static bool Find(string name, out Vector3 p)
 	{
 		p = Vector3.zero;
 		bool bFound = false;

@@ -118,6 +118,12 @@ public class RuleTests : GameTest
 			Do("swipe LeftArm " + sDirection, "wait 1.1");
 			Assert.Contains("dance: yeti moves LeftArm " + sDirection + "\n", Out.Replace("\r", ""));
 		}
+		Vector3 p;
+		Game.Find("LeftArm", out p);
+		Clear();
+		Game.Move(p, new Vector3(-20, 100), 4, 1); // up, a little to the left
+		Do("wait 1.1");
+		Assert.Contains("dance: yeti moves LeftArm up\n", Out.Replace("\r", ""));
 	}
 
 	[Fact]

@@ -143,7 +143,7 @@ namespace MonstaMosh.Controller
 				float f180AngleTo225			= f135AngleTo180 + 45;
 				float f225AngleTo270			= f180AngleTo225 + 45;
 				float f270AngleTo315			= f225AngleTo270 + 45;
-				float f315AngleToDown			= f270AngleTo315 + 45;
+				float f315AngleToDown			= f270AngleTo315;
 				
 				// The special mode will make it easier to perform special moves
 				// when its supposed to.
