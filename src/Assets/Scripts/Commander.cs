@@ -8,11 +8,11 @@ public class Commander : MonoBehaviour
 {
     public static MonstaStoreKit StoreKit;
 
-    public static MonstaGameCeneter GameCeneter;
+    public static MonstaGameCenter GameCenter;
 
     private void Awake()
     {
-        GameCeneter = new MonstaGameCeneter();
+        GameCenter = new MonstaGameCenter();
 		StoreKit = new MonstaStoreKit();
 
         DontDestroyOnLoad(this);

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace MonstaMosh.Model
 {
-    public class MonstaGameCeneter
+    public class MonstaGameCenter
     {
        
 
@@ -17,14 +17,14 @@ namespace MonstaMosh.Model
             Debug.Log("FAILED : " + error);
         }
 
-        private void ReportScoreFinshed(string something)
+        private void ReportScoreFinished(string something)
         {
-            Debug.Log("ReportScoreFinshed : " + something);
+            Debug.Log("ReportScoreFinished : " + something);
         }
 
-        private void ReportScoreFailed(string something)
+        private void ReportScoreFailed(string error)
         {
-            Debug.Log("ReportScoreFailed : " + something);
+            Debug.Log("ReportScoreFailed : " + error);
         }
 
         public void OnEnable()
