@@ -33,11 +33,11 @@ public class AccessorySelector : MonoBehaviour
 		return Accessories[SelectedIndex];
 	}
 
-	public Accessory GetAccessory(string selectedHat)
+	public Accessory GetAccessory(string accessoryName)
 	{
 		foreach (var accessory in Accessories)
 		{
-			if (accessory.name == selectedHat)
+			if (accessory.name == accessoryName)
 				return accessory;
 		}
 		return null;

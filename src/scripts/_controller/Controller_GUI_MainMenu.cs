@@ -121,32 +121,32 @@ namespace MonstaMosh.Controller
 		}
 
 
-		void PurchaseFailedEvent (string something, int response)
+		void PurchaseFailedEvent (string error, int response)
 		{
-			Debug.Log("Failed Purcahse : " + something + " : " + response);
+			Debug.Log("Failed Purcahse : " + error + " : " + response);
 		}
 		
-		void purchaseSuccessfulEvent (GooglePurchase something)
+		void purchaseSuccessfulEvent (GooglePurchase purchase)
 		{
-			if(something.productId == "bw10c")
+			if(purchase.productId == "bw10c")
 			{
 				oEnt_IO.oIO.iCoins += 10;
 				oEnt_IO.Save();
 			}
 			
-			if(something.productId == "bw30c")
+			if(purchase.productId == "bw30c")
 			{
 				oEnt_IO.oIO.iCoins += 30;
 				oEnt_IO.Save();
 			}
 			
-			if(something.productId == "bw100c")
+			if(purchase.productId == "bw100c")
 			{
 				oEnt_IO.oIO.iCoins += 100;
 				oEnt_IO.Save();
 			}
 			
-			GoogleIAB.consumeProduct( something.productId );
+			GoogleIAB.consumeProduct( purchase.productId );
 		}
 
 		private void AlertButtonClickedEvent( string button )
@@ -455,19 +455,19 @@ namespace MonstaMosh.Controller
 		}
 		public void ShowGlassesAlertShop()
 		{
-			BuyAccessoryDialogueBox buyHatDialogueBox = new BuyAccessoryDialogueBox(SelectedGlasses);
-			buyHatDialogueBox.LaunchDisplay();
+			BuyAccessoryDialogueBox buyGlassesDialogueBox = new BuyAccessoryDialogueBox(SelectedGlasses);
+			buyGlassesDialogueBox.LaunchDisplay();
 		}
 
 		void AnimatorUnlockCheck()
 		{
 			bool bHat, bGlasses;
-			bool bLocked;
+			bool bUnlocked;
 			
 			bHat 		= oEnt_IO.oIO.IsHatUnlocked(SelectedHat);
 			bGlasses 	= oEnt_IO.oIO.IsGlassesUnlocked(SelectedGlasses);
 			
-			bLocked		= bHat && bGlasses;
+			bUnlocked	= bHat && bGlasses;
 
 			_buyAccessoriesAction = () => {};
 			if (!bGlasses)
@@ -478,7 +478,7 @@ namespace MonstaMosh.Controller
 
 			oMainMenu.oAnimator.SetBool("locked",(!bHat || !bGlasses));
 
-			if (bLocked)
+			if (bUnlocked)
 			{
 				if (oEnt_IO.oIO.SelectedGlasses != SelectedGlasses.name || oEnt_IO.oIO.SelectedHat != SelectedHat.name)
 				{
