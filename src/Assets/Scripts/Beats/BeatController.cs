@@ -104,11 +104,11 @@ namespace MonstaMosh.Model
                     {
                         if (aBeats[i].bIsActive)
                         {
-                            Vector3 vector = Vector3.zero;
-                            vector.x = oBeatsBar.oDime_World.fStartX;
-                            vector.x = (0.125f + 0.125f * i) * oBeatsBar.oDime_World.fTotalX ;
+                            Vector3 vBeatPos = Vector3.zero;
+                            vBeatPos.x = oBeatsBar.oDime_World.fStartX;
+                            vBeatPos.x = (0.125f + 0.125f * i) * oBeatsBar.oDime_World.fTotalX ;
 
-                            aBeats[i].transform.localPosition = vector;
+                            aBeats[i].transform.localPosition = vBeatPos;
                         }
                         else
                         {
@@ -124,26 +124,26 @@ namespace MonstaMosh.Model
 
             // Positions the beat bar to sit at the start of the beats bar.
 
-            Vector3 vector2 = oBeatsBar.oDime_World.vCenter;
-            vector2.x = oBeatsBar.oDime_World.fStartX;
+            Vector3 vBarPos = oBeatsBar.oDime_World.vCenter;
+            vBarPos.x = oBeatsBar.oDime_World.fStartX;
 
-            transform.localPosition = vector2;
+            transform.localPosition = vBarPos;
         }
 
         public void Random_BeatLayout()
         {
             if (oEnemy_BeatCon == null)
             {
-                int iInt = -1;
+                int iBeatNumber = -1;
                 for (int i = 0; i < aBeats.Count; i++)
                 {
                     if (aBeats[i].bIsActive)
                     {
-                        iInt++;
+                        iBeatNumber++;
                     }
                 }
 
-                oBeatsLibrary.oSO.Random_BeatLayout((int)nDifficulty, iInt, this);
+                oBeatsLibrary.oSO.Random_BeatLayout((int)nDifficulty, iBeatNumber, this);
             }
 
             else

@@ -36,7 +36,7 @@ namespace MonstaMosh.Controller
 			if(oBeatsBar != null)
 				oGUI_Hud.SpecialOn.SetActive( oBeatsBar.HasSpecialCooledDown() );
 			
-			if( bFinishedLevel && Input.GetMouseButtonDown(0) )
+			if( bLevelRunning && Input.GetMouseButtonDown(0) )
 			{
 				RaycastHit hit;
 				Ray ray = oGUI_Hud.oCamera.ScreenPointToRay(Input.mousePosition);
@@ -120,7 +120,7 @@ namespace MonstaMosh.Controller
 		//------------------------------------------------------------------
 		// Class Functions
 		//------------------------------------------------------------------
-		public bool bFinishedLevel
+		public bool bLevelRunning
 		{
 			get
 			{

@@ -214,7 +214,7 @@ namespace MonstaMosh.Controller
 			{
 			   if( iIndex != 0 &&
 				   fMin_Angle <= aTouch[ iIndex - 1 ].fAngle && aTouch[ iIndex - 1 ].fAngle < fMax_Angle &&
-				   CanPreformSpecialMove( nDirection ) )
+				   CanPerformSpecialMove( nDirection ) )
 				{
 					if( oStoredState != null )
 						oStoredState.bSpecial		= true;
@@ -231,7 +231,7 @@ namespace MonstaMosh.Controller
 			{
 			   if( iIndex != 0 )
 					if( fMin_Angle <= aTouch[ iIndex - 1 ].fAngle || aTouch[ iIndex - 1 ].fAngle < fMax_Angle )
-						if( CanPreformSpecialMove( eDirection.up ) )
+						if( CanPerformSpecialMove( eDirection.up ) )
 						{
 							if( oStoredState != null )
 								oStoredState.bSpecial	= true;
@@ -247,10 +247,10 @@ namespace MonstaMosh.Controller
 			return oEnt_IO.oIO.IsSpecialMoveGivenDirectionUnlocked (direction) && oEnt_InGame.nSceneType == eSceneType.Freestyle;
 		}
 
-		private bool CanPreformSpecialMove( Controller_Game_InGame.eDirection nDirection )
+		private bool CanPerformSpecialMove( Controller_Game_InGame.eDirection nDirection )
 		{
 			return FreestyleSpecialCheck (nDirection) ||
-				( oBeatsBar != null && oBeatsBar.CanPreformSpecialMove( nDirection ) );
+				( oBeatsBar != null && oBeatsBar.CanPerformSpecialMove( nDirection ) );
 		}
 		
 		private void PlayerFreestyleVoiceCheck (eDirection nDirection)
