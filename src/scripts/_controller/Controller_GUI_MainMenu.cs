@@ -201,18 +201,16 @@ namespace MonstaMosh.Controller
 			}
 
 			// Setup Main Menu
-			MainMenu oMainMenu = this.oMainMenu;
-
 			oMainMenu.oTM_Coin.text = oEnt_IO.oIO.iCoins.ToString();
 
 			// Check & Set Level States
 			for(int i = 0; i < oMainMenu.aLevelButtons.Count; i++)
 			{
-				oMainMenu.aLevelButtons[i].SetAccessState(i <= oEnt_IO.oIO.iUnlockedLevels ? false : true);
+				oMainMenu.aLevelButtons[i].SetAccessState(i > oEnt_IO.oIO.iUnlockedLevels);
 
 				for(int j = 0; j < oMainMenu.aLevelButtons[i].aGO_Stars.Count; j++)
 				{
-					oMainMenu.aLevelButtons[i].aGO_Stars[j].SetActive(j < oEnt_IO.oIO.aLevelDatas[i].iStarRating ? true : false);
+					oMainMenu.aLevelButtons[i].aGO_Stars[j].SetActive(j < oEnt_IO.oIO.aLevelDatas[i].iStarRating);
 				}
 			}
 
@@ -258,8 +256,6 @@ namespace MonstaMosh.Controller
 		//===============
 		public bool Input_Customise(RaycastHit raycastHit)
 		{
-			var Customise = CustomiseObj;
-
 			// Check if any acessories need to be selected
 			CustomiseObj.CheckAndSetUnlockedState();
 
@@ -272,32 +268,32 @@ namespace MonstaMosh.Controller
 			}
 			
 			//Go to customise
-			if (Customise.CustomiseJarButton == raycastHit.collider)
+			if (CustomiseObj.CustomiseJarButton == raycastHit.collider)
 			{
 				oMainMenu.oAnimator.SetBool("customise",true);
 				return true;
 			}
 
-			if (Customise.SpecialMovesJarButton == raycastHit.collider)
+			if (CustomiseObj.SpecialMovesJarButton == raycastHit.collider)
 			{
 				oMainMenu.oAnimator.SetBool("specials",true);
 				return true;
 			}
 			//Back
-			if (Customise.BackCustomiseButton == raycastHit.collider)
+			if (CustomiseObj.BackCustomiseButton == raycastHit.collider)
 			{
 				oMainMenu.oAnimator.SetBool("customise",false);
 				oMainMenu.oAnimator.SetBool("locked",false);
 				LoadValidAccessories();
 				return true;
 			}
-			if (Customise.BackSpecialButton == raycastHit.collider)
+			if (CustomiseObj.BackSpecialButton == raycastHit.collider)
 			{
 				oMainMenu.oAnimator.SetBool("specials",false);
 				return true;
 			}
 			
-			if (Customise.BackShopButton == raycastHit.collider)
+			if (CustomiseObj.BackShopButton == raycastHit.collider)
 			{
 				oMainMenu.oAnimator.SetBool("shop",false);
 				return true;
@@ -498,7 +494,6 @@ namespace MonstaMosh.Controller
 			if(!oMainMenu.oMod_Batcam.oAni_Bats.isPlaying)
 			{
 				// Main Menu left
-				MainMenu oMainMenu = this.oMainMenu;
 				
 				if(oMainMenu.oAnimator.GetBool("play"))
 				{
@@ -610,7 +605,7 @@ namespace MonstaMosh.Controller
 		private const string CANCEL_BUTTON = "Cancel";
 		private const string PURCHASE_COINS_TEXT = "Purchase Coins?";
 		
-		private System.Collections.IEnumerator _purchaseButtons;
+		private IEnumerator _purchaseButtons;
 		private System.Action _buyAccessoriesAction = () => {};
 
 		public void ShowCoinAlertShop()
@@ -624,7 +619,7 @@ namespace MonstaMosh.Controller
 			_purchaseButtons.MoveNext();
 		}
 
-		private System.Collections.IEnumerator PurchaseButtons()
+		private IEnumerator PurchaseButtons()
 		{
 			int i = buttons.Length - 1;
 			while(i >= 0)
@@ -646,10 +641,8 @@ namespace MonstaMosh.Controller
 		
 		private bool Input_Tutorial( RaycastHit oRaycastHit )
 		{
-			Tutorial oTuto = oTutorial;
-			
 			// Scroll
-			if(oTuto.oCol_Scroll == oRaycastHit.collider)
+			if(oTutorial.oCol_Scroll == oRaycastHit.collider)
 			{
 				if( Input.GetMouseButtonDown( 0 ))
 				{
@@ -669,15 +662,15 @@ namespace MonstaMosh.Controller
 					iTouch_Scroll_ = 2;
 				}
 				
-				if( Input.GetMouseButton(iTouch_Scroll_) && !oTuto.oAnimation.isPlaying)	// Make sure animation is not playing
+				if( Input.GetMouseButton(iTouch_Scroll_) && !oTutorial.oAnimation.isPlaying)	// Make sure animation is not playing
 				{
 					vDelta_Touch_ = oCamera.ScreenToWorldPoint( Input.mousePosition ) - oCamera.ScreenToWorldPoint( vMouse_LastPos_ );
-					Vector3 vPos = oTuto.oCol_Scroll.transform.position;
+					Vector3 vPos = oTutorial.oCol_Scroll.transform.position;
 					
 					vPos.y += vDelta_Touch_.y;			// Movement (Up or Down)
-					oTuto.oCol_Scroll.transform.position = vPos;
+					oTutorial.oCol_Scroll.transform.position = vPos;
 					
-					oTuto.Check_ScrollLimit();
+					oTutorial.Check_ScrollLimit();
 					
 					vMouse_LastPos_ = Input.mousePosition;		// Get last movement
 				}
@@ -685,7 +678,7 @@ namespace MonstaMosh.Controller
 			}
 			
 			// Back
-			if(oTuto.oButton_Back == oRaycastHit.collider)
+			if(oTutorial.oButton_Back == oRaycastHit.collider)
 			{
 				if( Input.GetMouseButtonUp( 0 ) ||
 				    Input.GetMouseButtonUp( 1 ) ||
