@@ -342,11 +342,11 @@ namespace MonstaMosh.Model
             {
                 oBeatsBar.iNowLives += iLives;
                 oBeatIcon.animation.Play("Hit");
-                int direction = oAnim_Player.GetInteger("Direction");
+                Controller_Game_InGame.eDirection direction = (Controller_Game_InGame.eDirection)oAnim_Player.GetInteger("Direction");
                 if (bInSpecial) {
-					if (direction == 2 || direction == 8) {
+					if (direction == Controller_Game_InGame.eDirection.rightUp || direction == Controller_Game_InGame.eDirection.leftUp) {
 						oMod_PlayerVoice.PlayBurpSound (true);
-					} else if (direction == 4 || direction == 6) {
+					} else if (direction == Controller_Game_InGame.eDirection.rightDown || direction == Controller_Game_InGame.eDirection.leftDown) {
 						oMod_PlayerVoice.PlayFartSound (true);
 					}
                 } else {
