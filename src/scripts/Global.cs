@@ -8,7 +8,7 @@ public static class Global
 	}
 	
 	public static int iSelectedLevel;
-	public static Global.MainMenuGoTo nMainMenuGoTo;
+	public static MainMenuGoTo nMainMenuGoTo;
 }
 
 public static class Global_SceneNames

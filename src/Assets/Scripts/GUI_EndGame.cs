@@ -32,7 +32,7 @@ namespace MonstaMosh.Model
         public Mod_Batcam oMod_Batcam;
 
 
-        public GUI_EndGame.eEndGame nEndGame = GUI_EndGame.eEndGame.None;
+        public eEndGame nEndGame = eEndGame.None;
 
         public void ShowAwardedCoins(int iAwardedCoins)
         {

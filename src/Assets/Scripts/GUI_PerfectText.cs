@@ -17,7 +17,7 @@ public class GUI_PerfectText : MonoBehaviour
 
     private bool _hasDisplayedOneUp;
 
-    private readonly System.Collections.Generic.List<string> _positiveTextChoices = new List<string>(){"perfect","nice","awesome"};
+    private readonly List<string> _positiveTextChoices = new List<string>(){"perfect","nice","awesome"};
      
     public void DisplayWatch()
     {

@@ -30,7 +30,7 @@ namespace MonstaMosh.Model
         [EntityLink(typeof(Entity_Link_InGame), "oAnim_Player")]
         public Animator oAnim_Player = null;
         
-        public void PlayVoice(Mod_VoicePlayer.eVoice nVoice)
+        public void PlayVoice(eVoice nVoice)
         {
             oAnim_Player.SetTrigger("OpenMouth");
             switch(nVoice)

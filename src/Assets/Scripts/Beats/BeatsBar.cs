@@ -240,7 +240,7 @@ namespace MonstaMosh.Model
                     yield return new WaitForEndOfFrame();
                 }
 
-				if((int)aControllers[i].nBeatType == 0)
+				if(aControllers[i].nBeatType == eBeatType.player)
 				{
 					CoolDownTimer --;
 				}
@@ -351,7 +351,7 @@ namespace MonstaMosh.Model
 
         public float fPoints_PerMax
         {
-            get { return (float)iPoints / (float)iMaxPoints; }
+            get { return (float)iPoints / iMaxPoints; }
         }
 
         public int iPoints_Percent

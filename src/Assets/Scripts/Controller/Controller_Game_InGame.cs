@@ -49,7 +49,7 @@ namespace MonstaMosh.Controller
 		[EntityLink(typeof(Entity_Link_InGame), "oEnt_IO")]
 		public Entity_IO oEnt_IO;
 		
-		private Controller_Game_InGame.eDirection _nPreviousDirection;
+		private eDirection _nPreviousDirection;
 		
 		public enum eGameType
 		{
@@ -247,7 +247,7 @@ namespace MonstaMosh.Controller
 			return oEnt_IO.oIO.IsSpecialMoveGivenDirectionUnlocked (direction) && oEnt_InGame.nSceneType == eSceneType.Freestyle;
 		}
 
-		private bool CanPerformSpecialMove( Controller_Game_InGame.eDirection nDirection )
+		private bool CanPerformSpecialMove( eDirection nDirection )
 		{
 			return FreestyleSpecialCheck (nDirection) ||
 				( oBeatsBar != null && oBeatsBar.CanPerformSpecialMove( nDirection ) );

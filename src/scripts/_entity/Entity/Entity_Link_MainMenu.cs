@@ -13,7 +13,7 @@ namespace MonstaMosh.Entity
 		public Animator				oAnim_Menu;
 		public Entity_IO			oEnt_IO;
 
-		public Model.Customise			CustomiseObj;
+		public Customise			CustomiseObj;
 		public Transform 			PlayerHead;
 		public AccessorySelector 	HatSelector;
 		public AccessorySelector 	GlassesSelector;
