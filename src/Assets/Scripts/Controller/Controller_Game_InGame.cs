@@ -135,15 +135,14 @@ namespace MonstaMosh.Controller
 		{
 			if( oStoredStateRaw != null )
 			{
-				float fDownAngleToUp			= 0.0f + 22.5f; // 360 - 67.5f - 270.0f
-				float fUpAngleTo45				= fDownAngleToUp + 45;
+				float fUpAngleTo45				= 0.0f + 22.5f; // 360 - 67.5f - 270.0f
 				float f45AngleTo90				= fUpAngleTo45 + 45;
 				float f90AngleTo135				= f45AngleTo90 + 45;
 				float f135AngleTo180			= f90AngleTo135 + 45;
 				float f180AngleTo225			= f135AngleTo180 + 45;
 				float f225AngleTo270			= f180AngleTo225 + 45;
 				float f270AngleTo315			= f225AngleTo270 + 45;
-				float f315AngleToDown			= f270AngleTo315;
+				float f315AngleToUp				= f270AngleTo315 + 45;
 				
 				// The special mode will make it easier to perform special moves
 				// when its supposed to.
@@ -152,36 +151,36 @@ namespace MonstaMosh.Controller
 					switch( (eDirection)oBeatsBar.oNow_Beat.iDirection )
 					{
 					case eDirection.up:
-						f315AngleToDown			 -= fAdditive_Angle;
-						fDownAngleToUp			 += fAdditive_Angle;
-						break;
-					case eDirection.rightUp:
-						fDownAngleToUp			 -= fAdditive_Angle;
+						f315AngleToUp			 -= fAdditive_Angle;
 						fUpAngleTo45			 += fAdditive_Angle;
 						break;
-					case eDirection.right:
+					case eDirection.rightUp:
 						fUpAngleTo45			 -= fAdditive_Angle;
 						f45AngleTo90			 += fAdditive_Angle;
 						break;
-					case eDirection.rightDown:
+					case eDirection.right:
 						f45AngleTo90			 -= fAdditive_Angle;
 						f90AngleTo135			 += fAdditive_Angle;
 						break;
-					case eDirection.down:
+					case eDirection.rightDown:
 						f90AngleTo135			 -= fAdditive_Angle;
 						f135AngleTo180			 += fAdditive_Angle;
 						break;
-					case eDirection.leftDown:
+					case eDirection.down:
 						f135AngleTo180			 -= fAdditive_Angle;
 						f180AngleTo225			 += fAdditive_Angle;
 						break;
-					case eDirection.left:
+					case eDirection.leftDown:
 						f180AngleTo225			 -= fAdditive_Angle;
 						f225AngleTo270			 += fAdditive_Angle;
 						break;
-					case eDirection.leftUp:
+					case eDirection.left:
 						f225AngleTo270			 -= fAdditive_Angle;
-						f315AngleToDown			 += fAdditive_Angle;
+						f270AngleTo315			 += fAdditive_Angle;
+						break;
+					case eDirection.leftUp:
+						f270AngleTo315			 -= fAdditive_Angle;
+						f315AngleToUp			 += fAdditive_Angle;
 						break;
 					}
 				}
@@ -189,21 +188,21 @@ namespace MonstaMosh.Controller
 				// Sequence to check which angles each coordinate should be in.
 				if( oNow_Touch.fDistance > 50.0f )
 				{
-					_Angle_RangeCheck( f315AngleToDown, fDownAngleToUp, _iIndex );
+					_Angle_RangeCheck( f315AngleToUp, fUpAngleTo45, _iIndex );
 					
-					_Angle_RangeCheck( fDownAngleToUp, fUpAngleTo45, _iIndex, eDirection.rightUp );  
+					_Angle_RangeCheck( fUpAngleTo45, f45AngleTo90, _iIndex, eDirection.rightUp );  
 					
-					_Angle_RangeCheck( fUpAngleTo45, f45AngleTo90, _iIndex,  eDirection.right );
+					_Angle_RangeCheck( f45AngleTo90, f90AngleTo135, _iIndex,  eDirection.right );
 					
-					_Angle_RangeCheck( f45AngleTo90, f90AngleTo135, _iIndex,  eDirection.rightDown );
+					_Angle_RangeCheck( f90AngleTo135, f135AngleTo180, _iIndex,  eDirection.rightDown );
 					
-					_Angle_RangeCheck( f90AngleTo135, f135AngleTo180, _iIndex,  eDirection.down );
+					_Angle_RangeCheck( f135AngleTo180, f180AngleTo225, _iIndex,  eDirection.down );
 					
-					_Angle_RangeCheck( f135AngleTo180, f180AngleTo225, _iIndex,  eDirection.leftDown );
+					_Angle_RangeCheck( f180AngleTo225, f225AngleTo270, _iIndex,  eDirection.leftDown );
 					
-					_Angle_RangeCheck( f180AngleTo225, f225AngleTo270, _iIndex,  eDirection.left );
+					_Angle_RangeCheck( f225AngleTo270, f270AngleTo315, _iIndex,  eDirection.left );
 					
-					_Angle_RangeCheck( f225AngleTo270, f315AngleToDown, _iIndex,  eDirection.leftUp );
+					_Angle_RangeCheck( f270AngleTo315, f315AngleToUp, _iIndex,  eDirection.leftUp );
 				}
 			}
 		}
