@@ -49,7 +49,7 @@ namespace MonstaMosh.Model
                 {
                     case eSuccessRate.Excellent:
 
-                        if (fC_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fX_)
+                        if (fExcellentStart_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fExcellentEnd_)
                         {
                             oBeatsBar.Set_PlayerAnim(iLimb, iDirection, false);
                             _SuccessCheck();
@@ -59,7 +59,7 @@ namespace MonstaMosh.Model
 
                     case eSuccessRate.Good:
 
-                        if (fB_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fY_)
+                        if (fGoodStart_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fGoodEnd_)
                         {
                             oBeatsBar.Set_PlayerAnim(iLimb, iDirection, false);
                             _SuccessCheck();
@@ -69,7 +69,7 @@ namespace MonstaMosh.Model
 
                     case eSuccessRate.OK:
 
-                        if (fA_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fZ_)
+                        if (fOkStart_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fOkEnd_)
                         {
                             oBeatsBar.Set_PlayerAnim(iLimb, iDirection, false);
                             _SuccessCheck();
@@ -79,7 +79,7 @@ namespace MonstaMosh.Model
 
                     case eSuccessRate.Special_Fail:
 
-                        if (fA_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fZ_)
+                        if (fOkStart_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fOkEnd_)
                         {
                             oBeatsBar.Set_PlayerAnim(iLimb, iDirection, false);
                             _Failed_Special();
@@ -91,7 +91,7 @@ namespace MonstaMosh.Model
 
                     case eSuccessRate.Fail:
 
-                        if (fA_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fZ_)
+                        if (fOkStart_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fOkEnd_)
                         {
                             _Failed();
                         }
@@ -142,12 +142,12 @@ namespace MonstaMosh.Model
         {
             if (bDebug)
             {
-                _Debug_DrawScoreLimit(fA_, Color.green);
-                _Debug_DrawScoreLimit(fB_, Color.yellow);
-                _Debug_DrawScoreLimit(fC_, Color.red);
-                _Debug_DrawScoreLimit(fX_, Color.red);
-                _Debug_DrawScoreLimit(fY_, Color.yellow);
-                _Debug_DrawScoreLimit(fZ_, Color.green);
+                _Debug_DrawScoreLimit(fOkStart_, Color.green);
+                _Debug_DrawScoreLimit(fGoodStart_, Color.yellow);
+                _Debug_DrawScoreLimit(fExcellentStart_, Color.red);
+                _Debug_DrawScoreLimit(fExcellentEnd_, Color.red);
+                _Debug_DrawScoreLimit(fGoodEnd_, Color.yellow);
+                _Debug_DrawScoreLimit(fOkEnd_, Color.green);
             }
         }
 
@@ -162,7 +162,7 @@ namespace MonstaMosh.Model
         public eBeatType nType = eBeatType.wait;
         float fMarker_LocalPos_ = 0;
         bool bCanUpdateScore_ = false;
-        float fA_ = 0, fB_ = 0, fC_ = 0, fX_ = 0, fY_ = 0, fZ_ = 0;
+        float fOkStart_ = 0, fGoodStart_ = 0, fExcellentStart_ = 0, fExcellentEnd_ = 0, fGoodEnd_ = 0, fOkEnd_ = 0;
         float fEnemy_BeatLimit = 0;
         public void MarkerCheck()
         {
@@ -177,13 +177,13 @@ namespace MonstaMosh.Model
             float fRelativeGood = oBeatsBar.fRelative_Success_Good + oBeatsBar.fRelative_Success_Excellent;
             float fRelativeExcellent = oBeatsBar.fRelative_Success_Excellent;
 
-            fA_ = fParentX - fBarLengthPer16th * fRelativeOk ;
-            fB_ = fParentX - fBarLengthPer16th * fRelativeGood;
-            fC_ = fParentX - fBarLengthPer16th * fRelativeExcellent;
+            fOkStart_ = fParentX - fBarLengthPer16th * fRelativeOk ;
+            fGoodStart_ = fParentX - fBarLengthPer16th * fRelativeGood;
+            fExcellentStart_ = fParentX - fBarLengthPer16th * fRelativeExcellent;
 
-            fX_ = fParentX + fBarLengthPer16th * fRelativeExcellent;
-            fY_ = fParentX + fBarLengthPer16th * fRelativeGood;
-            fZ_ = fParentX + fBarLengthPer16th * fRelativeOk;
+            fExcellentEnd_ = fParentX + fBarLengthPer16th * fRelativeExcellent;
+            fGoodEnd_ = fParentX + fBarLengthPer16th * fRelativeGood;
+            fOkEnd_ = fParentX + fBarLengthPer16th * fRelativeOk;
 
             fEnemy_BeatLimit = fParentX - fBarLengthPer16th * oBeatsBar.fRelative_EnemyLimit;
 
@@ -202,7 +202,7 @@ namespace MonstaMosh.Model
 
                 case eBeatType.enemy:
                     oCon_Game.ResetAllTouches();
-                    if (fLast_BeatPos <= fMarker_LocalPos_ && fEnemy_BeatLimit <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fX_)
+                    if (fLast_BeatPos <= fMarker_LocalPos_ && fEnemy_BeatLimit <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fExcellentEnd_)
                     {
                         if (oAnim_Enemy.GetCurrentAnimatorStateInfo(0).nameHash == Animator.StringToHash ("Base Layer.Idle"))
                         {
@@ -295,13 +295,13 @@ namespace MonstaMosh.Model
                         _Failed();
                     }
 
-                    else if (fZ_ < fMarker_LocalPos_)
+                    else if (fOkEnd_ < fMarker_LocalPos_)
                     {
                         _Failed();
                     }
                 }
 
-                else if (fZ_ < fMarker_LocalPos_)
+                else if (fOkEnd_ < fMarker_LocalPos_)
                 {
                     _Failed();
                 }
@@ -382,20 +382,20 @@ namespace MonstaMosh.Model
         {
 
 
-            if (fA_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fZ_)
+            if (fOkStart_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fOkEnd_)
             {
-                if (fC_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fX_)
+                if (fExcellentStart_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fExcellentEnd_)
                 {
                     SetScoreAndLives(oBeatsBar.iScore_Excellent, 0);
                     PerfectText.DisplayPositiveText();
                 }
 
-                else if (fB_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fY_)
+                else if (fGoodStart_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fGoodEnd_)
                 {
                     SetScoreAndLives(oBeatsBar.iScore_Good, 0);
                 }
 
-                else if (fA_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fZ_)
+                else if (fOkStart_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fOkEnd_)
                 {
                     switch (nSpecial_SuccessRate)
                     {
@@ -425,7 +425,7 @@ namespace MonstaMosh.Model
         {
 
 
-            if (fA_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fZ_)
+            if (fOkStart_ <= fMarker_LocalPos_ && fMarker_LocalPos_ <= fOkEnd_)
             {
                 SetScoreAndLives(oBeatsBar.iScore_Limb, -1, true);
             }
