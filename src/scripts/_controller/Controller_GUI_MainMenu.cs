@@ -121,32 +121,32 @@ namespace MonstaMosh.Controller
 		}
 
 
-		void PurchaseFailedEvent (string error, int response)
+		void PurchaseFailedEvent (string something, int response)
 		{
-			Debug.Log("Failed Purcahse : " + error + " : " + response);
+			Debug.Log("Failed Purcahse : " + something + " : " + response);
 		}
 		
-		void purchaseSuccessfulEvent (GooglePurchase purchase)
+		void purchaseSuccessfulEvent (GooglePurchase something)
 		{
-			if(purchase.productId == "bw10c")
+			if(something.productId == "bw10c")
 			{
 				oEnt_IO.oIO.iCoins += 10;
 				oEnt_IO.Save();
 			}
 			
-			if(purchase.productId == "bw30c")
+			if(something.productId == "bw30c")
 			{
 				oEnt_IO.oIO.iCoins += 30;
 				oEnt_IO.Save();
 			}
 			
-			if(purchase.productId == "bw100c")
+			if(something.productId == "bw100c")
 			{
 				oEnt_IO.oIO.iCoins += 100;
 				oEnt_IO.Save();
 			}
 			
-			GoogleIAB.consumeProduct( purchase.productId );
+			GoogleIAB.consumeProduct( something.productId );
 		}
 
 		private void AlertButtonClickedEvent( string button )
@@ -458,12 +458,12 @@ namespace MonstaMosh.Controller
 		void AnimatorUnlockCheck()
 		{
 			bool bHat, bGlasses;
-			bool bUnlocked;
+			bool bLocked;
 			
 			bHat 		= oEnt_IO.oIO.IsHatUnlocked(SelectedHat);
 			bGlasses 	= oEnt_IO.oIO.IsGlassesUnlocked(SelectedGlasses);
 			
-			bUnlocked	= bHat && bGlasses;
+			bLocked		= bHat && bGlasses;
 
 			_buyAccessoriesAction = () => {};
 			if (!bGlasses)
@@ -474,7 +474,7 @@ namespace MonstaMosh.Controller
 
 			oMainMenu.oAnimator.SetBool("locked",(!bHat || !bGlasses));
 
-			if (bUnlocked)
+			if (bLocked)
 			{
 				if (oEnt_IO.oIO.SelectedGlasses != SelectedGlasses.name || oEnt_IO.oIO.SelectedHat != SelectedHat.name)
 				{

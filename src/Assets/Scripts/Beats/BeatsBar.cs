@@ -413,7 +413,7 @@ namespace MonstaMosh.Model
             }
         }
 
-		public bool CanPerformSpecialMove(Controller_Game_InGame.eDirection direction)
+		public bool CanPreformSpecialMove(Controller_Game_InGame.eDirection direction)
 		{
 			return this.oEnt_IO.oIO.IsSpecialMoveGivenDirectionUnlocked (direction) && HasSpecialCooledDown ();
 		}

@@ -213,7 +213,7 @@ namespace MonstaMosh.Controller
 			{
 			   if( iIndex != 0 &&
 				   fMin_Angle <= aTouch[ iIndex - 1 ].fAngle && aTouch[ iIndex - 1 ].fAngle < fMax_Angle &&
-				   CanPerformSpecialMove( nDirection ) )
+				   CanPreformSpecialMove( nDirection ) )
 				{
 					if( oStoredState != null )
 						oStoredState.bSpecial		= true;
@@ -230,7 +230,7 @@ namespace MonstaMosh.Controller
 			{
 			   if( iIndex != 0 )
 					if( fMin_Angle <= aTouch[ iIndex - 1 ].fAngle || aTouch[ iIndex - 1 ].fAngle < fMax_Angle )
-						if( CanPerformSpecialMove( eDirection.up ) )
+						if( CanPreformSpecialMove( eDirection.up ) )
 						{
 							if( oStoredState != null )
 								oStoredState.bSpecial	= true;
@@ -246,10 +246,10 @@ namespace MonstaMosh.Controller
 			return oEnt_IO.oIO.IsSpecialMoveGivenDirectionUnlocked (direction) && oEnt_InGame.nSceneType == eSceneType.Freestyle;
 		}
 
-		private bool CanPerformSpecialMove( eDirection nDirection )
+		private bool CanPreformSpecialMove( Controller_Game_InGame.eDirection nDirection )
 		{
 			return FreestyleSpecialCheck (nDirection) ||
-				( oBeatsBar != null && oBeatsBar.CanPerformSpecialMove( nDirection ) );
+				( oBeatsBar != null && oBeatsBar.CanPreformSpecialMove( nDirection ) );
 		}
 		
 		private void PlayerFreestyleVoiceCheck (eDirection nDirection)
